@@ -56,14 +56,14 @@ public class Program {
         player.tag = "Player";
         player.transform.position = NetworkManager.singleton.GetStartPosition().position;
         player.AddComponent<CharacterController>();
-        player.AddComponent<PlayerColor>();
+        PlayerColor color = player.AddComponent<PlayerColor>();
         PlayerMove move = player.AddComponent<PlayerMove>();
         GameObject cam = new GameObject(player.name + " Camera");
         cam.AddComponent<Camera>();
         SetField(move, "cam", cam.transform);
         PlayerSetup setup = player.AddComponent<PlayerSetup>();
         SetField(setup, "DisableComp", new Behaviour[] { move });
-        setup.isLocalPlayer = Players.Count == 0;
+        color.isLocalPlayer = setup.isLocalPlayer = Players.Count == 0;
         Players.Add(player);
         PlayerCameras.Add(cam.transform);
     }

@@ -52,7 +52,7 @@ public class GameController : NetworkBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Color is written by PlayerColor when a player wakes. 1 and 2 are the two teams; any
+        // Color is the local player's team, kept by its PlayerColor. 1 and 2 are the two teams; any
         // other value shows no side.
         if (Color == 1) {
             MyColor.text = "Jestes po Pomaranczowej Stronie";

@@ -9,7 +9,9 @@ public class PlayerColor : NetworkBehaviour {
     [SyncVar]
     public int mycolor;
     void Update () {
-
+        if (isLocalPlayer) {
+            Controller.GetComponent<GameController>().Color = mycolor;
+        }
     }
     void Awake () {
         Controller = GameObject.Find("Controller");

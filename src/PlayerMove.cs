@@ -27,14 +27,15 @@ public class PlayerMove : MonoBehaviour {
 
     void Update () {
         CharacterController controller = GetComponent<CharacterController>();
-        // moveDirection is rebuilt every frame, so vertical speed never carries over. A jump lifts
-        // only during frames where it is pressed while grounded.
+        // Vertical speed carries over between frames; on the ground it starts again from 0.
+        float verticalSpeed = controller.isGrounded ? 0f : moveDirection.y;
         moveDirection = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
         moveDirection = transform.TransformDirection(moveDirection);
         moveDirection *= speed;
+        moveDirection.y = verticalSpeed;
         if (controller.isGrounded)
             if (Input.GetButton("Jump"))
-                moveDirection.y += 72f;
+                moveDirection.y += jumpSpeed;
         moveDirection.y -= gravity * Time.deltaTime;
         controller.Move(moveDirection * Time.deltaTime);
 

@@ -48,9 +48,9 @@ public class GameTests {
 
     [Fact]
     public void JumpLiftsThePlayerOnlyFromTheFloorAndItLandsAgain () {
-        // The first frame lifts it by 7; held on, Jump lifts it no further.
+        // Up at jumpSpeed 8 less gravity 20: 0.6, then 0.4; held on, Jump adds nothing.
         Program game = Play("join", "wait 0.1", "axis Jump 1", "wait 0.2", "axis Jump 0");
-        Assert.Equal(6.8f, game.Players[0].transform.position.y, 3);
+        Assert.Equal(1f, game.Players[0].transform.position.y, 3);
         game.Do("wait 5");
         Assert.Equal(0f, game.Players[0].transform.position.y);
     }
@@ -88,12 +88,12 @@ public class GameTests {
         string[] sides = { "Jestes po Żadnej Stronie", "Jestes po Pomaranczowej Stronie", "Jestes po Turkusowej Stronie" };
         Program game = Play("wait 0.1");
         Assert.Equal(sides[0], game.Controller.MyColor.text);
-        game.Do("join", "wait 0.1");
+        game.Do("join", "join", "wait 0.2");
         int team = game.Players[0].GetComponent<PlayerColor>().mycolor;
         Assert.InRange(team, 1, 2);
         Assert.Equal(sides[team], game.Controller.MyColor.text);
-        game.Controller.Color = 3 - team;
-        game.Do("wait 0.1");
+        SetTeam(game, 0, 3 - team);
+        game.Do("wait 0.2");
         Assert.Equal(sides[3 - team], game.Controller.MyColor.text);
     }
 
