@@ -33,10 +33,9 @@ public class GameController : NetworkBehaviour {
         Point1.text = "Points: " + PointsOrng.ToString();
         Point2.text = "Points: " + PointsTurks.ToString ();
 
-        bool serverActive = NetworkServer.active;
         // SyncVars are written only on the server. Clients start with the 500 default, and
         // synchronisation later replaces it with 2000.
-        if (isServer || serverActive) {
+        if (isServer || NetworkServer.active) {
             PointsOrng = 2000;
             PointsTurks = 2000;
         }
@@ -63,8 +62,7 @@ public class GameController : NetworkBehaviour {
         }
 
 
-        bool serverActive = NetworkServer.active;
-        if (isServer || serverActive) {
+        if (isServer || NetworkServer.active) {
             // If both totals reach zero in the same frame, only Turks gain a set, because this
             // branch resets both to 2000 before the next check.
             if (PointsOrng <= 0) {
