@@ -14,12 +14,12 @@ public class PlatformController : NetworkBehaviour {
     private int LastColor;
 
     //NETWORKT
-    PlatformChanger GPCH;
+    PlatformChanger Changer;
     //musi byc Network Transform z trybem Client;
 
     public Transform PlayerTranform;
     void Awake () {
-        GPCH = transform.GetComponent<PlatformChanger>();
+        Changer = transform.GetComponent<PlatformChanger>();
         // This needs a scene object named Controller with a GameController component.
         Controller = GameObject.Find("Controller");
         RandomColor();
@@ -34,10 +34,10 @@ public class PlatformController : NetworkBehaviour {
         // value.
         if (isServer) {
 
-            LastColor = GPCH.PlatformColor;
-            MyTime = GPCH.MyTime;
+            LastColor = Changer.PlatformColor;
+            MyTime = Changer.MyTime;
 
-            if (GPCH.MyTime > 0) {
+            if (Changer.MyTime > 0) {
                 if (PlatformColor != LastColor) {
                     PlatformColor = LastColor;
                     GetComponent<PlatformChanger>().SetColor(PlatformColor);
@@ -64,8 +64,8 @@ public class PlatformController : NetworkBehaviour {
     IEnumerator OneSecound () {
         yield return new WaitForSeconds(1);
 
-        if (GPCH.MyTime > 0) {
-            GPCH.MyTime -= 1;
+        if (Changer.MyTime > 0) {
+            Changer.MyTime -= 1;
         }
 
         if (isServer) {
